@@ -9,7 +9,6 @@ using Android.OS;
 using Android.Speech.Tts;
 using Android.Views;
 using Android.Widget;
-using Android.Media.Session;
 
 using Newtonsoft.Json;
 
@@ -25,6 +24,7 @@ namespace Songbot.Android
 		ImageView imageView;
 		ListView listView;
 		TextToSpeech speaker;
+		EventHandler<AdapterView.ItemClickEventArgs> answerClick;
 
 		protected override void OnCreate (Bundle bundle)
 		{
@@ -56,43 +56,12 @@ namespace Songbot.Android
 				//make a variable to hold the lyrics
 				string contents;
 								
-				//get possible wrong answers
-				List<RssItem> semirandomItems = songs.Where(x => x.Artist != randomItem.Artist).ToList();
-				// Wrong answers must differ from the correct song in both artist and title, so no
-				// choice can look the same as the right one.
-				List<RssItem> trulyRandomItems = semirandomItems.Where(x => x.Title != randomItem.Title).ToList();
-				List<Tuple<string, string>> greaterChoices = trulyRandomItems.Select(x => new Tuple<string,string>(x.Title, x.Artist)).ToList();
-				
-				//shuffle list of possible answers
-				Shuffle(greaterChoices);
-				
-				//grab 3 random wrong answers and add to a list
-				List<Tuple<string, string>> potentialWrongAnswers = new List<Tuple<string, string>>();
-				// Needs at least three such songs in the chart; with fewer, indexing
-				// greaterChoices throws.
-				potentialWrongAnswers.Add(greaterChoices[0]);
-				potentialWrongAnswers.Add(greaterChoices[1]);
-				potentialWrongAnswers.Add(greaterChoices[2]);
-
-				//make a list of strings and add the 4 possible answers / titles
-				List<Tuple<string, string>> answerList = new List<Tuple<string, string>>();
-				// The correct answer goes in first; the later shuffle hides its position.
-				answerList.Add(new Tuple<string, string>(randomItem.Title, randomItem.Artist));
-				
-				foreach (var item in potentialWrongAnswers)
-				{
-					answerList.Add(new Tuple<string, string>(item.Item1, item.Item2));
-				}
-				
 				try
 				{
-					//shuffle answer list
-					Shuffle(answerList);
-			
-					string regex = @"\W|_";      // matches non-word characters(spaces, punctuation)and "_"   
+					string regex = @"[^\w(]|_";      // matches non-word characters(spaces, punctuation)but "(", and "_"   
 					var regex1 = new Regex(regex);
 
-					// Every non-word character turns into '+', which the lyrics API reads as a
+					// Every non-word character but '(' turns into '+', which the lyrics API reads as a
 					// space, for example "don't stop" becomes "don+t+stop".
 					var clean = regex1.Replace(randomItem.Title.ToLower(), "+");
 				
@@ -125,6 +94,9 @@ namespace Songbot.Android
 						contents = await httpClient.GetStringAsync(url);
 						lr = JsonConvert.DeserializeObject<LyricsResult>(contents);
 					}
+
+					//read the lyrics out loud
+					speaker.Speak(lr.Lyrics, QueueMode.Flush, null, "lyrics");
 				}
 				catch (Exception ex) {
 				//alert user if lyrics not found
@@ -142,14 +114,44 @@ namespace Songbot.Android
 
 				}
 			
+				//get possible wrong answers
+				List<RssItem> semirandomItems = songs.Where(x => x.Artist != randomItem.Artist).ToList();
+				// Wrong answers must differ from the correct song in both artist and title, so no
+				// choice can look the same as the right one.
+				List<RssItem> trulyRandomItems = semirandomItems.Where(x => x.Title != randomItem.Title).ToList();
+				List<Tuple<string, string>> greaterChoices = trulyRandomItems.Select(x => new Tuple<string,string>(x.Title, x.Artist)).ToList();
+				
+				//shuffle list of possible answers
+				Shuffle(greaterChoices);
+				
+				//grab 3 random wrong answers and add to a list
+				List<Tuple<string, string>> potentialWrongAnswers = new List<Tuple<string, string>>();
+				// Needs at least three such songs in the chart; with fewer, indexing
+				// greaterChoices throws.
+				potentialWrongAnswers.Add(greaterChoices[0]);
+				potentialWrongAnswers.Add(greaterChoices[1]);
+				potentialWrongAnswers.Add(greaterChoices[2]);
+
+				//make a list of strings and add the 4 possible answers / titles
+				List<Tuple<string, string>> answerList = new List<Tuple<string, string>>();
+				// The correct answer goes in first; the later shuffle hides its position.
+				answerList.Add(new Tuple<string, string>(randomItem.Title, randomItem.Artist));
+				
+				foreach (var item in potentialWrongAnswers)
+				{
+					answerList.Add(new Tuple<string, string>(item.Item1, item.Item2));
+				}
+				
+				//shuffle answer list
+				Shuffle(answerList);
+			
 				//create shuffled answer list pairs
 				ListView listView = FindViewById<ListView>(Resource.Id.AnswersListView);	
 				// Even when the lyrics fetch fails, the answers are shown.
 				listView.Adapter = new AnswerListAdapter(this, answerList);
 
-				// A new handler is added on every Go press, so after several rounds one tap runs
-				// several handlers, including handlers from earlier rounds.
-				listView.ItemClick += async (sender, e) =>
+				listView.ItemClick -= answerClick;
+				answerClick = async (sender, e) =>
 				{
 					//stop some music!
 					speaker.Stop();
@@ -179,6 +181,7 @@ namespace Songbot.Android
 						StartActivity(wrongAnswerActivity);	
 					}
 				};	
+				listView.ItemClick += answerClick;
 
 			};
 			
