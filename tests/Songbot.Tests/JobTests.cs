@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Threading;
 
 using Android.App;
+using Android.OS;
 using Android.Speech.Tts;
 using Android.Widget;
 using Microsoft.AspNetCore.Builder;
@@ -76,6 +78,17 @@ namespace Songbot.Tests
 		{
 			Start(Chart);
 			Go(Chart);
+			Assert.True(SpinWait.SpinUntil(() => Shows(Resource.Drawable.speaker_green), 5000));
+			Assert.True(SpinWait.SpinUntil(() => Shows(Resource.Drawable.speaker), 5000));
+		}
+
+		/// <summary>
+		/// Whether the speaker image shows drawable once the UI thread has run what the speech posted.
+		/// </summary>
+		static bool Shows(int drawable)
+		{
+			Looper.Main.PumpUntilIdle(TimeSpan.FromSeconds(1));
+			return Top.FindViewById<ImageView>(Resource.Id.imageView1).ImageResource == drawable;
 		}
 
 		[Fact]
