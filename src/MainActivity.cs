@@ -77,6 +77,7 @@ namespace Songbot.Android
 					// characters and '+'.
 					string url = "http://lyrics.wikia.com/api.php?artist=" + Uri.EscapeDataString(randomItem.Artist) + "&song=" + words[0] + "&fmt=json";
 					contents = await httpClient.GetStringAsync(url);
+					httpClient.Dispose();
 					LyricsResult lr = JsonConvert.DeserializeObject<LyricsResult>(contents);
 
 					//While lyric result doesn't contain the refined result of the original song name:
@@ -92,6 +93,7 @@ namespace Songbot.Android
 						httpClient = new HttpClient();			
 						url = "http://lyrics.wikia.com/api.php?artist=" + Uri.EscapeDataString(randomItem.Artist) + "&song=" + words[0] + "&fmt=json";
 						contents = await httpClient.GetStringAsync(url);
+						httpClient.Dispose();
 						lr = JsonConvert.DeserializeObject<LyricsResult>(contents);
 					}
 
@@ -185,6 +187,12 @@ namespace Songbot.Android
 
 			};
 			
+		}
+
+		protected override void OnDestroy()
+		{
+			speaker.Shutdown();
+			base.OnDestroy();
 		}
 
 		public override void OnBackPressed()

@@ -27,8 +27,24 @@ namespace Songbot.Android
 		{
 			base.OnCreate (bundle);
 
-			HttpClient httpClient = new HttpClient();
-			string contents = await httpClient.GetStringAsync ("http://www.billboard.com/rss/charts/rb-songs");
+			using HttpClient httpClient = new HttpClient();
+			string contents;
+			try
+			{
+				contents = await httpClient.GetStringAsync ("http://www.billboard.com/rss/charts/rb-songs");
+			}
+			catch (Exception) {
+			//alert user if the chart can't be loaded; OK closes the app
+				global::Android.App.AlertDialog.Builder dialogBuilder = new global::Android.App.AlertDialog.Builder (this);
+				dialogBuilder.SetTitle ("Error!");
+				dialogBuilder.SetMessage("No chart found!  Try again.");
+				dialogBuilder.SetCancelable (false);
+				dialogBuilder.SetPositiveButton ("OK", delegate(object sndr, DialogClickEventArgs evt) {
+					Finish();
+				});
+				dialogBuilder.Show ();
+				return;
+			}
 			XDocument doc = XDocument.Parse (contents);
 			// Each RSS item must carry chart_item_title and artist elements; a missing one throws
 			// when Value is read, and MainActivity is then never started.

@@ -34,6 +34,7 @@ namespace Android.App
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
 		protected virtual void OnResume() { }
+		protected virtual void OnDestroy() { }
 		public virtual void OnBackPressed() => Finish();
 
 		public void SetContentView(int layoutResID) => ContentView = LayoutInflater.Inflate(layoutResID, null);
@@ -46,12 +47,17 @@ namespace Android.App
 			int existing = Stack.FindLastIndex(a => a.GetType() == intent.Type);
 			if (existing >= 0 && intent.Flags.HasFlag(ActivityFlags.ClearTop))
 			{
-				Stack.RemoveRange(existing + 1, Stack.Count - existing - 1);
+				var above = Stack.GetRange(existing + 1, Stack.Count - existing - 1);
+				Stack.RemoveRange(existing + 1, above.Count);
+				above.ForEach(a => a.OnDestroy());
 				Stack[existing].OnResume();
 				return;
 			}
 			if (Stack.Count > 0 && Stack[^1].GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
+			{
+				Stack[^1].OnDestroy();
 				Stack.RemoveAt(Stack.Count - 1);
+			}
 			var activity = (Activity)Activator.CreateInstance(intent.Type);
 			activity.Intent = intent;
 			Stack.Add(activity);
@@ -65,6 +71,7 @@ namespace Android.App
 			if (index < 0)
 				return;
 			Stack.RemoveAt(index);
+			OnDestroy();
 			if (index == Stack.Count && index > 0)
 				Stack[^1].OnResume();
 		}

@@ -64,5 +64,14 @@ namespace Android.Speech.Tts
 			stopped.Set();
 			Speaking = null;
 		}
+
+		/// <summary>
+		/// Releases the engine: it stops speaking and reports no more progress.
+		/// </summary>
+		public void Shutdown()
+		{
+			Stop();
+			listener = null;
+		}
 	}
 }

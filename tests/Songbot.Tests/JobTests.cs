@@ -74,6 +74,18 @@ namespace Songbot.Tests
 		}
 
 		[Fact]
+		public void StartWithoutTheChartServerShowsTheErrorAndOkClosesTheApp()
+		{
+			Start(Chart);
+			((IDisposable)web).Dispose();
+			phone.Launch(typeof(MainActivity).Assembly);
+			Assert.IsType<SplashActivity>(Assert.Single(Activity.Stack));
+			Assert.Equal("No chart found!  Try again.", AlertDialog.Shown.Message);
+			phone.Do("ok");
+			Assert.Empty(Activity.Stack);
+		}
+
+		[Fact]
 		public void GoSpeaksTheLyricsOfOneOfFourChoices()
 		{
 			Start(Chart);
