@@ -100,7 +100,7 @@ namespace Songbot.Android
 					//read the lyrics out loud
 					speaker.Speak(lr.Lyrics, QueueMode.Flush, null, "lyrics");
 				}
-				catch (Exception ex) {
+				catch (Exception) {
 				//alert user if lyrics not found
 					global::Android.App.AlertDialog.Builder dialogBuilder = new global::Android.App.AlertDialog.Builder (this);
 					dialogBuilder.SetTitle ("Error!");
@@ -159,7 +159,7 @@ namespace Songbot.Android
 					speaker.Stop();
 
 					//grab selected item from list view
-					var selectedItem = (answerList)[e.Position];
+					var selectedItem = answerList[e.Position];
 						
 					//check for right answer here
 					if (selectedItem.Item1 == randomItem.Title && selectedItem.Item2 == randomItem.Artist)
