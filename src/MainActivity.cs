@@ -58,12 +58,12 @@ namespace Songbot.Android
 								
 				try
 				{
-					string regex = @"[^\w(]|_";      // matches non-word characters(spaces, punctuation)but "(", and "_"   
-					var regex1 = new Regex(regex);
+					string pattern = @"[^\w(]|_";      // matches non-word characters(spaces, punctuation)but "(", and "_"   
+					var regex = new Regex(pattern);
 
 					// Every non-word character but '(' turns into '+', which the lyrics API reads as a
 					// space, for example "don't stop" becomes "don+t+stop".
-					var clean = regex1.Replace(randomItem.Title.ToLower(), "+");
+					var clean = regex.Replace(randomItem.Title.ToLower(), "+");
 				
 					// Leave some lyrics out of url when searching (bc search too long)
 					var splitChar = '(';
@@ -86,7 +86,7 @@ namespace Songbot.Android
 						//grab another lyrics
 						randomItem = songs[ApplicationState.globalRandom.Next(0, songs.Count)];
 					
-						clean = regex1.Replace(randomItem.Title.ToLower(), "+");
+						clean = regex.Replace(randomItem.Title.ToLower(), "+");
 						words = clean.Split(splitChar); 
 				
 						// Generate new URL and get lyrics 
