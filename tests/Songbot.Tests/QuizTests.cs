@@ -21,10 +21,10 @@ using Xunit;
 namespace Songbot.Tests
 {
 	/// <summary>
-	/// The app's jobs, played on the phone against the web stand-in, which the proxy setting points
+	/// The quiz, played on the phone against the web stand-in, which the proxy setting points
 	/// the app's URLs at.
 	/// </summary>
-	public class JobTests : IDisposable
+	public class QuizTests : IDisposable
 	{
 		static readonly List<Song> Chart = Server.Load(Path.Combine(AppContext.BaseDirectory, "songs.json"));
 
